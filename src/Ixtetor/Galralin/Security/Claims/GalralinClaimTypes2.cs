@@ -1,0 +1,13 @@
+namespace Ixtetor.Galralin.Security.Claims
+{
+    /// <summary>
+    /// Claim type names used for branch claims; the setters let these be changed globally, which
+    /// affects every reader and writer.
+    /// </summary>
+    public static class GalralinClaimTypes2
+    {
+        public static string BranchId { get; set; } = "branchid";
+
+        public static string DefaultBranchId { get; set; } = "defaultbranchid";
+    }
+}
