@@ -1,8 +1,13 @@
-// A stand-in for the Galralin framework, not the framework's code: modules and their configuration.
+// A stand-in for the Galralin framework, not the framework's code: modules, their configuration, and the
+// host's part of loading them.
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using Ixtetor.Galralin.DependencyInjection;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.DependencyInjection.Extensions;
 
 namespace Ixtetor.Galralin.Modularity
 {
@@ -66,6 +71,93 @@ namespace Ixtetor.Galralin.Modularity
             }
 
             return configuration;
+        }
+    }
+
+    /// <summary>
+    /// The host's part of loading a module into a service collection that holds the host's IConfiguration.
+    /// </summary>
+    public static class GalralinModuleLoader
+    {
+        /// <summary>
+        /// Loads the [DependsOn] modules first and each module once: registers the classes of its assembly
+        /// marked ITransientDependency or ISingletonDependency, then calls its ConfigureServices.
+        /// </summary>
+        public static IServiceCollection AddGalralinModule(this IServiceCollection services, Type moduleType)
+        {
+            Check.NotNull(services, nameof(services));
+            Check.NotNull(moduleType, nameof(moduleType));
+
+            services.AddOptions();
+            LoadModule(services, moduleType, new HashSet<Type>(), new HashSet<Assembly>());
+            return services;
+        }
+
+        private static void LoadModule(
+            IServiceCollection services,
+            Type moduleType,
+            HashSet<Type> loadedModules,
+            HashSet<Assembly> registeredAssemblies)
+        {
+            if (!loadedModules.Add(moduleType))
+            {
+                return;
+            }
+
+            foreach (var dependsOn in moduleType.GetCustomAttributes<DependsOnAttribute>())
+            {
+                foreach (var dependedType in dependsOn.DependedTypes)
+                {
+                    LoadModule(services, dependedType, loadedModules, registeredAssemblies);
+                }
+            }
+
+            if (registeredAssemblies.Add(moduleType.Assembly))
+            {
+                RegisterAssembly(services, moduleType.Assembly);
+            }
+
+            var module = (GalralinModule)Activator.CreateInstance(moduleType);
+            module.ServiceConfigurationContext = new ServiceConfigurationContext(services);
+            module.ConfigureServices(module.ServiceConfigurationContext);
+        }
+
+        private static void RegisterAssembly(IServiceCollection services, Assembly assembly)
+        {
+            foreach (var type in assembly.GetTypes().Where(t => t.IsClass && !t.IsAbstract && !t.IsGenericTypeDefinition))
+            {
+                ServiceLifetime lifetime;
+                if (typeof(ISingletonDependency).IsAssignableFrom(type))
+                {
+                    lifetime = ServiceLifetime.Singleton;
+                }
+                else if (typeof(ITransientDependency).IsAssignableFrom(type))
+                {
+                    lifetime = ServiceLifetime.Transient;
+                }
+                else
+                {
+                    continue;
+                }
+
+                var tryRegister = type.GetCustomAttribute<DependencyAttribute>()?.TryRegister == true;
+                var serviceTypes = type.GetInterfaces()
+                    .Where(i => i != typeof(ITransientDependency) && i != typeof(ISingletonDependency))
+                    .Prepend(type);
+
+                foreach (var serviceType in serviceTypes)
+                {
+                    var descriptor = ServiceDescriptor.Describe(serviceType, type, lifetime);
+                    if (tryRegister)
+                    {
+                        services.TryAdd(descriptor);
+                    }
+                    else
+                    {
+                        services.Add(descriptor);
+                    }
+                }
+            }
         }
     }
 }

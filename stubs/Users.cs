@@ -1,5 +1,7 @@
 // A stand-in for the Galralin framework, not the framework's code: the current user.
 using System.Security.Claims;
+using System.Threading;
+using Ixtetor.Galralin.DependencyInjection;
 
 namespace Ixtetor.Galralin.Users
 {
@@ -11,5 +13,20 @@ namespace Ixtetor.Galralin.Users
         bool IsAuthenticated { get; }
 
         Claim FindClaim(string claimType);
+    }
+
+    /// <summary>
+    /// Reads the current principal, which flows with async calls; brought by the security module.
+    /// </summary>
+    public class CurrentUser : ICurrentUser, ITransientDependency
+    {
+        private static ClaimsPrincipal Principal => Thread.CurrentPrincipal as ClaimsPrincipal;
+
+        public bool IsAuthenticated => Principal?.Identity?.IsAuthenticated == true;
+
+        public Claim FindClaim(string claimType)
+        {
+            return Principal?.FindFirst(claimType);
+        }
     }
 }

@@ -3,6 +3,8 @@ using System.Linq;
 using System.Security.Claims;
 using System.Security.Principal;
 using Ixtetor.Galralin.Security.Claims;
+using Ixtetor.Galralin.Users;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Ixtetor.Galralin.MultiBranches.Tests
@@ -62,6 +64,30 @@ namespace Ixtetor.Galralin.MultiBranches.Tests
             Assert.Equal(MultiBranchesSides.Host, none.GetMultiBranchesSide());
             Assert.Equal(MultiBranchesSides.Host, new ClaimsPrincipal(none).GetMultiBranchesSide());
             Assert.Null(new GenericIdentity("user").FindBranchId());
+        }
+
+        [Fact]
+        public void Current_user_gives_the_raw_claim_values_and_the_default_when_the_branch_claim_is_absent()
+        {
+            using (var provider = TestHost.Load())
+            {
+                var currentUser = provider.GetRequiredService<ICurrentUser>();
+
+                using (TestHost.SignIn(new[]
+                {
+                    new Claim(GalralinClaimTypes2.BranchId, "North"),
+                    new Claim(GalralinClaimTypes2.DefaultBranchId, "not-a-guid")
+                }))
+                {
+                    Assert.Equal("North", currentUser.FindBranchId());
+                    Assert.Equal("not-a-guid", currentUser.FindDefaultBranchId());
+                }
+
+                using (TestHost.SignIn(new[] { new Claim(GalralinClaimTypes2.DefaultBranchId, "South") }))
+                {
+                    Assert.Equal("South", currentUser.FindBranchId());
+                }
+            }
         }
     }
 }

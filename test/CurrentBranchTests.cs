@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Ixtetor.Galralin.MultiBranches.Tests
@@ -8,7 +9,7 @@ namespace Ixtetor.Galralin.MultiBranches.Tests
     {
         private static ICurrentBranch NewCurrentBranch()
         {
-            return new CurrentBranch(AsyncLocalCurrentBranchAccessor.Instance);
+            return TestHost.Load().GetRequiredService<ICurrentBranch>();
         }
 
         [Fact]
@@ -62,8 +63,8 @@ namespace Ixtetor.Galralin.MultiBranches.Tests
             var first = Task.Run(() => RunFlow(firstId, firstChanged, secondChanged));
             var second = Task.Run(() => RunFlow(secondId, secondChanged, firstChanged));
 
-            Assert.Equal(firstId, await first.ConfigureAwait(false));
-            Assert.Equal(secondId, await second.ConfigureAwait(false));
+            Assert.Equal(firstId, await first);
+            Assert.Equal(secondId, await second);
             Assert.Null(currentBranch.Id);
         }
     }
