@@ -41,7 +41,7 @@ namespace Ixtetor.Galralin.MultiBranches.Example
                         new[]
                         {
                             new Claim(ClaimTypes.NameIdentifier, userId.ToString()),
-                            new Claim(GalralinClaimTypes2.BranchId, args[1])
+                            new Claim(GalralinMultiBranchesClaimTypes.BranchId, args[1])
                         },
                         "example"));
                 }

@@ -28,11 +28,11 @@ namespace Ixtetor.Galralin.MultiBranches.Tests
             identity.AddDefaultBranchIdIfNotContains(first).AddDefaultBranchIdIfNotContains(second);
             identity.AddDefaultBranchId(null);
 
-            Assert.Equal(new[] { second.ToString() }, Values(identity, GalralinClaimTypes2.BranchId));
-            Assert.Equal(new[] { first.ToString() }, Values(identity, GalralinClaimTypes2.DefaultBranchId));
+            Assert.Equal(new[] { second.ToString() }, Values(identity, GalralinMultiBranchesClaimTypes.BranchId));
+            Assert.Equal(new[] { first.ToString() }, Values(identity, GalralinMultiBranchesClaimTypes.DefaultBranchId));
 
             identity.AddDefaultBranchId(second);
-            Assert.Equal(new[] { second.ToString() }, Values(identity, GalralinClaimTypes2.DefaultBranchId));
+            Assert.Equal(new[] { second.ToString() }, Values(identity, GalralinMultiBranchesClaimTypes.DefaultBranchId));
         }
 
         [Fact]
@@ -41,15 +41,15 @@ namespace Ixtetor.Galralin.MultiBranches.Tests
             var defaultId = Guid.NewGuid();
             var blank = new ClaimsIdentity(new[]
             {
-                new Claim(GalralinClaimTypes2.BranchId, " "),
-                new Claim(GalralinClaimTypes2.DefaultBranchId, defaultId.ToString())
+                new Claim(GalralinMultiBranchesClaimTypes.BranchId, " "),
+                new Claim(GalralinMultiBranchesClaimTypes.DefaultBranchId, defaultId.ToString())
             });
             var unparsable = new ClaimsIdentity(new[]
             {
-                new Claim(GalralinClaimTypes2.BranchId, "not-a-guid"),
-                new Claim(GalralinClaimTypes2.DefaultBranchId, defaultId.ToString())
+                new Claim(GalralinMultiBranchesClaimTypes.BranchId, "not-a-guid"),
+                new Claim(GalralinMultiBranchesClaimTypes.DefaultBranchId, defaultId.ToString())
             });
-            var none = new ClaimsIdentity(new[] { new Claim(GalralinClaimTypes2.DefaultBranchId, "not-a-guid") });
+            var none = new ClaimsIdentity(new[] { new Claim(GalralinMultiBranchesClaimTypes.DefaultBranchId, "not-a-guid") });
 
             Assert.Equal(defaultId, blank.FindBranchId());
             Assert.Equal(defaultId, new ClaimsPrincipal(blank).FindBranchId());
@@ -75,15 +75,15 @@ namespace Ixtetor.Galralin.MultiBranches.Tests
 
                 using (TestHost.SignIn(new[]
                 {
-                    new Claim(GalralinClaimTypes2.BranchId, "North"),
-                    new Claim(GalralinClaimTypes2.DefaultBranchId, "not-a-guid")
+                    new Claim(GalralinMultiBranchesClaimTypes.BranchId, "North"),
+                    new Claim(GalralinMultiBranchesClaimTypes.DefaultBranchId, "not-a-guid")
                 }))
                 {
                     Assert.Equal("North", currentUser.FindBranchId());
                     Assert.Equal("not-a-guid", currentUser.FindDefaultBranchId());
                 }
 
-                using (TestHost.SignIn(new[] { new Claim(GalralinClaimTypes2.DefaultBranchId, "South") }))
+                using (TestHost.SignIn(new[] { new Claim(GalralinMultiBranchesClaimTypes.DefaultBranchId, "South") }))
                 {
                     Assert.Equal("South", currentUser.FindBranchId());
                 }

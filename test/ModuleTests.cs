@@ -70,8 +70,8 @@ namespace Ixtetor.Galralin.MultiBranches.Tests
         {
             var claims = new[]
                 {
-                    new Claim(GalralinClaimTypes2.BranchId, branchClaim ?? ""),
-                    new Claim(GalralinClaimTypes2.DefaultBranchId, defaultBranchClaim ?? "")
+                    new Claim(GalralinMultiBranchesClaimTypes.BranchId, branchClaim ?? ""),
+                    new Claim(GalralinMultiBranchesClaimTypes.DefaultBranchId, defaultBranchClaim ?? "")
                 }
                 .Where(c => c.Value != "")
                 .ToArray();
@@ -97,11 +97,11 @@ namespace Ixtetor.Galralin.MultiBranches.Tests
 
                 Assert.Null(await branchProvider.GetAsync());
 
-                TestHost.SignIn(new[] { new Claim(GalralinClaimTypes2.BranchId, TestHost.NorthId.ToString()) });
+                TestHost.SignIn(new[] { new Claim(GalralinMultiBranchesClaimTypes.BranchId, TestHost.NorthId.ToString()) });
                 Assert.Equal("North", (await branchProvider.GetAsync()).Name);
                 Assert.Null(recorder.Result);
 
-                TestHost.SignIn(new[] { new Claim(GalralinClaimTypes2.BranchId, "South") });
+                TestHost.SignIn(new[] { new Claim(GalralinMultiBranchesClaimTypes.BranchId, "South") });
                 Assert.Equal(TestHost.SouthId, (await branchProvider.GetAsync(saveResolveResult: true)).Id);
                 Assert.Equal("South", recorder.Result.BranchIdOrName);
             }
@@ -112,7 +112,7 @@ namespace Ixtetor.Galralin.MultiBranches.Tests
         [InlineData("Closed", "Ixtetor.GalralinIo.MultiBranches:010002")]
         public async Task Provider_rejects_an_unknown_or_inactive_branch(string branch, string code)
         {
-            TestHost.SignIn(new[] { new Claim(GalralinClaimTypes2.BranchId, branch) });
+            TestHost.SignIn(new[] { new Claim(GalralinMultiBranchesClaimTypes.BranchId, branch) });
             using (var provider = TestHost.Load())
             {
                 var exception = await Assert.ThrowsAsync<BusinessException>(

@@ -12,7 +12,7 @@ namespace Ixtetor.Galralin.Users
         {
             // The branch id claim wins; only when it is absent does the default branch id claim
             // supply the value, and null means neither is present.
-            return currentUser.FindClaim(GalralinClaimTypes2.BranchId)?.Value ?? currentUser.FindDefaultBranchId();
+            return currentUser.FindClaim(GalralinMultiBranchesClaimTypes.BranchId)?.Value ?? currentUser.FindDefaultBranchId();
         }
 
         /// <summary>
@@ -20,7 +20,7 @@ namespace Ixtetor.Galralin.Users
         /// </summary>
         public static string FindDefaultBranchId(this ICurrentUser currentUser)
         {
-            return currentUser.FindClaim(GalralinClaimTypes2.DefaultBranchId)
+            return currentUser.FindClaim(GalralinMultiBranchesClaimTypes.DefaultBranchId)
                 ?.Value;
         }
     }

@@ -20,7 +20,7 @@ namespace System.Security.Principal
             if (branchId != null)
             {
                 // Replaces any existing branch id claim, so at most one remains.
-                return claimsIdentity.AddOrReplace(new Claim(GalralinClaimTypes2.BranchId, branchId.ToString()));
+                return claimsIdentity.AddOrReplace(new Claim(GalralinMultiBranchesClaimTypes.BranchId, branchId.ToString()));
             }
 
             return claimsIdentity;
@@ -31,7 +31,7 @@ namespace System.Security.Principal
             if (branchId != null)
             {
                 // Keeps an existing branch id claim rather than overwriting it.
-                return claimsIdentity.AddIfNotContains(new Claim(GalralinClaimTypes2.BranchId, branchId.ToString()));
+                return claimsIdentity.AddIfNotContains(new Claim(GalralinMultiBranchesClaimTypes.BranchId, branchId.ToString()));
             }
 
             return claimsIdentity;
@@ -41,7 +41,7 @@ namespace System.Security.Principal
         {
             if (branchId != null)
             {
-                return claimsIdentity.AddOrReplace(new Claim(GalralinClaimTypes2.DefaultBranchId, branchId.ToString()));
+                return claimsIdentity.AddOrReplace(new Claim(GalralinMultiBranchesClaimTypes.DefaultBranchId, branchId.ToString()));
             }
 
             return claimsIdentity;
@@ -51,7 +51,7 @@ namespace System.Security.Principal
         {
             if (branchId != null)
             {
-                return claimsIdentity.AddIfNotContains(new Claim(GalralinClaimTypes2.DefaultBranchId, branchId.ToString()));
+                return claimsIdentity.AddIfNotContains(new Claim(GalralinMultiBranchesClaimTypes.DefaultBranchId, branchId.ToString()));
             }
 
             return claimsIdentity;
@@ -66,7 +66,7 @@ namespace System.Security.Principal
             Check.NotNull(principal, nameof(principal));
             
             // Only the first claim of this type is considered.
-            var value = principal.Claims?.FirstOrDefault(c => c.Type == GalralinClaimTypes2.BranchId);
+            var value = principal.Claims?.FirstOrDefault(c => c.Type == GalralinMultiBranchesClaimTypes.BranchId);
             if (value == null || value.Value.IsNullOrWhiteSpace())
             {
                 return principal.FindDefaultBranchId();
@@ -82,7 +82,7 @@ namespace System.Security.Principal
         {
             Check.NotNull(identity, nameof(identity));
 
-            var value = (identity as ClaimsIdentity)?.Claims?.FirstOrDefault(c => c.Type == GalralinClaimTypes2.BranchId);
+            var value = (identity as ClaimsIdentity)?.Claims?.FirstOrDefault(c => c.Type == GalralinMultiBranchesClaimTypes.BranchId);
             if (value == null || value.Value.IsNullOrWhiteSpace())
             {
                 return identity.FindDefaultBranchId();
@@ -98,7 +98,7 @@ namespace System.Security.Principal
         {
             Check.NotNull(principal, nameof(principal));
 
-            var value = principal.Claims?.FirstOrDefault(c => c.Type == GalralinClaimTypes2.DefaultBranchId);
+            var value = principal.Claims?.FirstOrDefault(c => c.Type == GalralinMultiBranchesClaimTypes.DefaultBranchId);
             if (value == null || value.Value.IsNullOrWhiteSpace())
             {
                 return null;
@@ -111,7 +111,7 @@ namespace System.Security.Principal
         {
             Check.NotNull(identity, nameof(identity));
 
-            var value = (identity as ClaimsIdentity)?.Claims?.FirstOrDefault(c => c.Type == GalralinClaimTypes2.DefaultBranchId);
+            var value = (identity as ClaimsIdentity)?.Claims?.FirstOrDefault(c => c.Type == GalralinMultiBranchesClaimTypes.DefaultBranchId);
             if (value == null || value.Value.IsNullOrWhiteSpace())
             {
                 return null;

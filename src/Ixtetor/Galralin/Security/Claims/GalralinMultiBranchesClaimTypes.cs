@@ -4,7 +4,7 @@ namespace Ixtetor.Galralin.Security.Claims
     /// Claim type names used for branch claims; the setters let these be changed globally, which
     /// affects every reader and writer.
     /// </summary>
-    public static class GalralinClaimTypes2
+    public static class GalralinMultiBranchesClaimTypes
     {
         public static string BranchId { get; set; } = "branchid";
 
