@@ -52,7 +52,7 @@ namespace Ixtetor.Galralin.MultiBranches
                 {
                     throw new BusinessException(
                             "Ixtetor.GalralinIo.MultiBranches:010001",
-                            $"Branch not found!",
+                            "Branch not found!",
                             $"There is no branch with the branch id or name: {resolveResult.BranchIdOrName}",
                             logLevel: LogLevel.Error);
                 }
@@ -62,7 +62,7 @@ namespace Ixtetor.Galralin.MultiBranches
                 {
                     throw new BusinessException(
                             "Ixtetor.GalralinIo.MultiBranches:010002",
-                            $"Branch not active!",
+                            "Branch not active!",
                             $"The branch is no active with the branch id or name: {resolveResult.BranchIdOrName}",
                             logLevel: LogLevel.Error);
                 }
